@@ -1,0 +1,16 @@
+using System.Net.Mail;
+
+using De.Zalritec.Autosigner.ASP.Core;
+
+namespace De.Zalritec.Autosigner.ASP.Events
+{
+    /// <summary>
+    /// Receives service events for logging; Initialize is given the core before events arrive.
+    /// </summary>
+    public interface IEventListener
+    {
+        void Initialize(AutosignerCore core);
+
+        void LogEvent(Event evt);
+    }
+}

@@ -1,0 +1,11 @@
+namespace de.zalritec.As.management.connector
+{
+    public enum AS_STAT
+    {
+        UNKNOWN = 0,
+        STARTED = 1,
+        PAUSED = 2,
+        STOPPED = 3,
+        INITIALIZED = 4
+    }
+}
