@@ -27,7 +27,7 @@ namespace de.zalritec.As.management.connector
         Certinfo getSignerCert();
 
         // Signer Status
-        int getStatus();
+        AS_STAT getStatus();
         
         StatusInfo getStatusInfo();
 

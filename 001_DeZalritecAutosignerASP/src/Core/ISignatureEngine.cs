@@ -1,3 +1,6 @@
+// The engine reports the states the connector reads from an instance.
+using EngineStatus = de.zalritec.As.management.connector.AS_STAT;
+
 namespace De.Zalritec.Autosigner.ASP.Core
 {
     /// <summary>

@@ -1,6 +1,8 @@
 using System.Net.Mail;
 
 using De.Zalritec.Autosigner.ASP.Core;
+// An event is the entry the connector reads from an instance's event log.
+using Event = de.zalritec.As.management.connector.entities.LogEntry;
 
 namespace De.Zalritec.Autosigner.ASP.Events
 {

@@ -38,12 +38,20 @@ namespace De.Zalritec.Autosigner.ASP.GUI
 
 		private void GetConfigColors() 
 		{
-			
+			this.btn_Success.BackColor = ColorTranslator.FromHtml(this.configuration.ColorSuccess);
+			this.btn_Warn.BackColor = ColorTranslator.FromHtml(this.configuration.ColorWarning);
+			this.btn_Error.BackColor = ColorTranslator.FromHtml(this.configuration.ColorError);
+			this.btn_Fail.BackColor = ColorTranslator.FromHtml(this.configuration.ColorFatal);
+			this.btn_local.BackColor = ColorTranslator.FromHtml(this.configuration.ColorLocal);
 		}
 
 		private void SetConfigColors() 
 		{
-			
+			this.configuration.ColorSuccess = ColorTranslator.ToHtml(this.btn_Success.BackColor);
+			this.configuration.ColorWarning = ColorTranslator.ToHtml(this.btn_Warn.BackColor);
+			this.configuration.ColorError = ColorTranslator.ToHtml(this.btn_Error.BackColor);
+			this.configuration.ColorFatal = ColorTranslator.ToHtml(this.btn_Fail.BackColor);
+			this.configuration.ColorLocal = ColorTranslator.ToHtml(this.btn_local.BackColor);
 		}
 		
 		/// <summary>

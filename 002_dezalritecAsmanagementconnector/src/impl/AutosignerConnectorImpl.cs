@@ -5,13 +5,12 @@ using log4net;
 using System.Net.Sockets;
 using System.Net;
 using System.IO;
-using de.zalritec.As.management.connector.exceptions;
 using de.zalritec.As.management.connector.entities;
 using de.zalritec.As.management.connector;
 
 namespace de.zalritec.As.management.connector.impl
 {
-    public class AutosignerConnectorImpl
+    public class AutosignerConnectorImpl : AutosignerConnector
     {
         public const int RES_SUCCESS = 100;
         public const int RES_WARNING = 101;
