@@ -217,7 +217,7 @@ namespace Autosigner.Tests
 					// the colour dialog starts from the button's colour; OK there chooses it
 					Button warn = Ui.Field<Button>(dlg, "btn_Warn");
 					warn.BackColor = Color.Red;
-					Ui.WhenOpen<Form>(colours => Ui.ButtonOf(colours, "OK").PerformClick());
+					Ui.WhenOpen(f => f.GetType().Name == "DialogForm", colours => Ui.ButtonOf(colours, "OK").PerformClick());
 					warn.PerformClick();
 					Ui.ButtonOf(dlg, "Ok").PerformClick();
 				});

@@ -72,17 +72,38 @@ namespace Autosigner.Tests
 		/// </summary>
 		public static void WhenOpen<T>(Action<T> act) where T : Form
 		{
+			WhenOpen(f => f is T, f => act((T) f));
+		}
+
+		/// <summary>
+		/// Reads the text of the next message box (Mono's own form for it) and closes it.
+		/// </summary>
+		public static void WhenMessageBox(Action<string> act)
+		{
+			WhenOpen(f => f.GetType().Name == "MessageBoxForm", f =>
+			{
+				act((string) Field(f, "msgbox_text"));
+				f.Close();
+			});
+		}
+
+		public static void WhenOpen(Func<Form, bool> which, Action<Form> act)
+		{
 			EventHandler handler = null;
 			handler = (s, e) =>
 			{
-				T dlg = Application.OpenForms.OfType<T>().LastOrDefault();
+				Form dlg = Application.OpenForms.Cast<Form>().LastOrDefault(which);
 				if (dlg == null || !dlg.Visible)
 					return;
 				Application.Idle -= handler;
+				pending.Remove(handler);
 				act(dlg);
 			};
+			pending.Add(handler);
 			Application.Idle += handler;
 		}
+
+		private static readonly List<EventHandler> pending = new List<EventHandler>();
 
 		/// <summary>
 		/// The first button in the form whose text is the given one.
@@ -119,6 +140,10 @@ namespace Autosigner.Tests
 
 		public void Dispose()
 		{
+			// a dialog a test waited for in vain must not be handled in the next test
+			foreach (EventHandler handler in pending)
+				Application.Idle -= handler;
+			pending.Clear();
 			this.Form.Dispose();
 		}
 	}
