@@ -4,6 +4,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Windows.Forms;
 
+using de.zalritec.As.management.connector;
 using de.zalritec.As.management.connector.entities;
 using de.zalritec.As.management.connector.impl;
 using De.Zalritec.Autosigner.ASP.GUI;
@@ -147,11 +148,9 @@ namespace Autosigner.Tests
 				ui.Click("tbBtnStart");
 
 				Assert.Equal("Kein gültiges Zertifikat ausgewählt!", message);
-				Assert.Equal(AS_STAT_INITIALIZED, (int) this.instance.Connector(StandIn.User, StandIn.Password).getStatus());
+				Assert.Equal(AS_STAT.INITIALIZED, this.instance.Connector(StandIn.User, StandIn.Password).getStatus());
 			}
 		}
-
-		private const int AS_STAT_INITIALIZED = 4;
 
 		[Fact]
 		public void InstanceEventsArriveOnceNewestFirstAndTheStatusFollows()
