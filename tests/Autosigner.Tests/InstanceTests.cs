@@ -134,6 +134,11 @@ namespace Autosigner.Tests
 				ui.Click("tbBtnStop");
 				AssertButtonsBecome(ui, "100");
 				Assert.Equal("Verbunden mit Testinstanz | Status: Signaturvorgang beendet", Status(ui));
+
+				// exit closes the connection (with QUIT)
+				AutosignerConnectorImpl connector = ui.Get<AutosignerConnectorImpl>("serviceConnector");
+				ui.Click("miExit");
+				Assert.False(connector.isConnected());
 			}
 		}
 
