@@ -1,9 +1,13 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 
 using de.zalritec.As.management.connector;
 using de.zalritec.As.management.connector.entities;
+using de.zalritec.As.management.connector.impl;
 using Xunit;
 
 namespace Autosigner.Tests
@@ -27,6 +31,37 @@ namespace Autosigner.Tests
 		{
 			this.connector.disconnect();
 			this.instance.Dispose();
+		}
+
+		[Fact]
+		public void ClosedConnectionIsOpenedAgain()
+		{
+			Assert.True(this.connector.disconnect());
+			Assert.False(this.connector.isConnected());
+
+			Assert.True(this.connector.connect());
+			Assert.True(this.connector.logon());
+			Assert.Equal("Stand-in 1.0", this.connector.getVersion().Trim());
+		}
+
+		[Fact]
+		public void IPv6AddressIsConnected()
+		{
+			TcpListener listener = new TcpListener(IPAddress.IPv6Loopback, 0);
+			listener.Start();
+			listener.BeginAcceptTcpClient(accepted =>
+			{
+				byte[] greeting = Encoding.ASCII.GetBytes("100 bereit\r\n\r\n");
+				listener.EndAcceptTcpClient(accepted).GetStream().Write(greeting, 0, greeting.Length);
+			}, null);
+			ASConnection conn = new ASConnection();
+			conn.setAddress(IPAddress.IPv6Loopback.ToString());
+			conn.setPort(((IPEndPoint) listener.LocalEndpoint).Port);
+			AutosignerConnector ipv6 = new AutosignerConnectorImpl();
+			ipv6.setConnection(conn);
+
+			Assert.True(ipv6.connect());
+			listener.Stop();
 		}
 
 		[Fact]

@@ -83,6 +83,14 @@ namespace de.zalritec.As.management.connector.impl
                     apmode = payload.Substring( index_appmode + 1 );
                 }
             }
+            catch( AutosignerRemoteException ) 
+            {
+                throw;
+            }
+            catch( PermissionDeniedException ) 
+            {
+                throw new AutosignerRemoteException( RES_PERMISSION_DENIED );
+            }
             catch( Exception ) 
             {
                 throw new AutosignerRemoteException( RES_CONNECTION_FAILED );
@@ -415,6 +423,14 @@ namespace de.zalritec.As.management.connector.impl
                 
                 
                 
+            }
+            catch( AutosignerRemoteException ) 
+            {
+                throw;
+            }
+            catch( PermissionDeniedException ) 
+            {
+                throw new AutosignerRemoteException( RES_PERMISSION_DENIED );
             }
             catch( Exception ) 
             {
@@ -895,7 +911,7 @@ namespace de.zalritec.As.management.connector.impl
                             closeconnection();
                         }
                         if (assocket == null)
-                            assocket = new Socket (AddressFamily.InterNetwork, SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp);
+                            assocket = new Socket (ipAdress.AddressFamily, SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp);
                         
                         logger.Debug ( "establishing connection to "
                                        + conn.getAddress()
@@ -921,8 +937,7 @@ namespace de.zalritec.As.management.connector.impl
 			   
                         if (assocket.Connected)
                         {
-                            if (netStream == null)
-                                netStream = new NetworkStream (assocket);
+                            netStream = new NetworkStream (assocket);
 				
                             inStream = new StreamReader( 
                                         netStream, System.Text.Encoding.Default
@@ -1079,6 +1094,7 @@ namespace de.zalritec.As.management.connector.impl
                         parsesuccess = Int32.TryParse( errcode, out errocode );
                         if( ! parsesuccess ) 
                         {
+                            errocode = RES_ERROR;
                             logger.Error( "unable to determine the errorcode from (" + errcode + ")" );
                         }
                     }
