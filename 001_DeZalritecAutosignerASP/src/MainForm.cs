@@ -441,7 +441,10 @@ namespace De.Zalritec.Autosigner.ASP
 
 		private bool connect(ConnectionWrapper connection)
 		{
-			// Any previous connector is logged off and disconnected before a new one replaces it.
+			// Any previous connector is logged off and disconnected before a new one replaces it,
+			// under connmutex, so the event retrieval never uses the old one or its bounds.
+			lock (MainForm.connmutex)
+			{
 			if (null != this.serviceConnector)
 			{
 				this.serviceConnector.logoff();
@@ -457,6 +460,8 @@ namespace De.Zalritec.Autosigner.ASP
 			
 			if (success)
 			{
+				// Resets the cursor so the new instance's log is read from its own lower bound.
+				this.newestEventId = 0;
 				// Logon follows only a successful connect; the status bar is then refreshed at
 				// once.
 				this.serviceConnector.logon();
@@ -464,6 +469,7 @@ namespace De.Zalritec.Autosigner.ASP
 			}
 
 			return success;
+			}//END LOCK
 
 		}
 
@@ -497,8 +503,6 @@ namespace De.Zalritec.Autosigner.ASP
 			}
 			else
 			{
-				// Resets the cursor so the new instance's log is read from its own lower bound.
-				this.newestEventId = 0;
 				logupdater.Connected = true;
 			}
 		}
@@ -510,7 +514,14 @@ namespace De.Zalritec.Autosigner.ASP
 			if (r == DialogResult.OK)
 			{
 				config = dlg.Configuration;
-				Configuration.saveConfiguration(config);
+				try
+				{
+					Configuration.saveConfiguration(config);
+				}
+				catch (Exception)
+				{
+					MessageBox.Show("Fehler beim Zugriff auf die Konfigurationsdatei (" + Configuration.ConfigfileName + ")", "Warnung", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				}
 			}
 		}
 
@@ -726,8 +737,8 @@ namespace De.Zalritec.Autosigner.ASP
 			{
 				this.SetConnections(dlg.Connections);
 				// The combo box, the list and config are updated before saving, so a failed save
-				// still leaves the new entries in use. The catch blocks then replace config with
-				// an empty one.
+				// still leaves the new entries in use, and config keeps them with the other
+				// settings for the next save.
 				this.config.Connections = dlg.Connections;
 
 				try
@@ -737,17 +748,14 @@ namespace De.Zalritec.Autosigner.ASP
 				catch (IOException ex)
 				{
 					MessageBox.Show("Fehler beim Zugriff auf die Konfigurationsdatei (" + Configuration.ConfigfileName + ")\r\nBitte stellen Sie sicher, dass die Datei nicht verwendet wird.", "Warnung", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-					this.config = new Configuration();
 				}
 				catch (UnauthorizedAccessException)
 				{
 					MessageBox.Show("Fehler beim Zugriff auf die Konfigurationsdatei (" + Configuration.ConfigfileName + ")\r\nBitte stellen Sie sicher, dass der momentan angemeldete Nutzer entsprechende Zugriffsrechte hat.", "Warnung", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-					this.config = new Configuration();
 				}
 				catch (Exception ex)
 				{
 					MessageBox.Show("Unbekannter Fehler beim Zugriff auf die Konfigurationsdatei (" + Configuration.ConfigfileName + ")", "Warnung", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-					this.config = new Configuration();
 				}
 			}
 		}
@@ -886,14 +894,16 @@ namespace De.Zalritec.Autosigner.ASP
 		{
 			ArrayList evtlst = new ArrayList();
 
+			// The connector is checked under connmutex as well, so connect cannot replace it
+			// between the check and the retrieval.
+			lock (MainForm.connmutex)
+			{
 			if (null != this.serviceConnector)
 			{
 				if (this.serviceConnector.isConnected() && this.serviceConnector.isLoggedOn())
 				{
 					try
 					{
-						lock (MainForm.connmutex)
-						{
 						EventLogInfo lastIvl = this.serviceConnector.getEventlogInfo();
 						bool cont = true;
 
@@ -938,12 +948,12 @@ namespace De.Zalritec.Autosigner.ASP
 							}
 
 						} while (cont);
-						}//END LOCK
 					} catch (Exception e) {
 						logger.Error("fatal exception occured", e);
 					}
 				}
 			}
+			}//END LOCK
 			return evtlst;
 		}
 		

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -91,6 +92,34 @@ namespace Autosigner.Tests
 			Assert.Equal(new[] { "Neu", "Zweit" }, saved.Select(c => c.Alias));
 			Assert.Equal("localhost", saved[0].Address);
 			Assert.Equal(new object[] { "127.0.0.1", 4800, "signer", "pw" }, new object[] { saved[1].Address, saved[1].Port, saved[1].Username, saved[1].Password });
+		}
+
+		[Fact]
+		public void FailedSaveOfInstancesKeepsTheOtherSettingsForTheNextSave()
+		{
+			Configuration config = new Configuration();
+			config.Connections = new[] { Connection("Alt", "localhost", 4711, "admin", "geheim") };
+			config.ColorSuccess = "Green";
+			Configuration.saveConfiguration(config);
+
+			using (Ui ui = new Ui())
+			{
+				// a folder in the file's place makes the save fail
+				File.Delete(Configuration.ConfigfileName);
+				Directory.CreateDirectory(Configuration.ConfigfileName);
+				string message = null;
+				Ui.WhenOpen<InstanceConfigurator>(dlg => Ui.ButtonOf(dlg, "Ok").PerformClick());
+				Ui.WhenMessageBox(text => message = text);
+				ui.Click("ToolStripMenuItem_instances");
+				Assert.StartsWith("Fehler beim Zugriff auf die Konfigurationsdatei", message);
+
+				Directory.Delete(Configuration.ConfigfileName);
+				Ui.WhenOpen<InstanceConfigurator>(dlg => Ui.ButtonOf(dlg, "Ok").PerformClick());
+				ui.Click("ToolStripMenuItem_instances");
+			}
+			Configuration saved = Configuration.loadConfiguration();
+			Assert.Equal("Green", saved.ColorSuccess);
+			Assert.Equal(new[] { "Alt" }, saved.Connections.Select(c => c.Alias));
 		}
 
 		[Fact]
