@@ -61,7 +61,7 @@ namespace de.zalritec.As.management.connector.impl
         public String getAppmode() 
         {	  	
             logger.Debug( "entering getAppmode" );
-            string apmode = "";
+            string appmode = "";
             
             try 
             {
@@ -80,7 +80,7 @@ namespace de.zalritec.As.management.connector.impl
                 int index_appmode = payload.IndexOf( ' ' );
                 if( -1 != index_appmode ) 
                 {
-                    apmode = payload.Substring( index_appmode + 1 );
+                    appmode = payload.Substring( index_appmode + 1 );
                 }
             }
             catch( AutosignerRemoteException ) 
@@ -96,8 +96,8 @@ namespace de.zalritec.As.management.connector.impl
                 throw new AutosignerRemoteException( RES_CONNECTION_FAILED );
             }
             
-            logger.Debug( "appmode = " + apmode );
-            return apmode;
+            logger.Debug( "appmode = " + appmode );
+            return appmode;
         }
 
 
@@ -233,31 +233,30 @@ namespace de.zalritec.As.management.connector.impl
                 int i = 1;
                 foreach(string infoString in payload.Split(new string[] {"\r\n"}, StringSplitOptions.RemoveEmptyEntries))
                 {
-                    string s = infoString;
                     switch( i ) 
                     {
                         case 1:
                             result.setStatus (
-                                (AS_STAT)decodeInt(getMsgValue( s ))
+                                (AS_STAT)decodeInt(getMsgValue( infoString ))
                                 );
                             break;
                         case 2:
-                            result.setStatusmsg( getMsgValue( s ) );
+                            result.setStatusmsg( getMsgValue( infoString ) );
                             break;
                         case 3:
-                            result.setTotal( decodeInt(getMsgValue( s ))  );
+                            result.setTotal( decodeInt(getMsgValue( infoString ))  );
                             break;
                         case 4:
-                            result.setSuccesful( decodeInt(getMsgValue( s )) );
+                            result.setSuccesful( decodeInt(getMsgValue( infoString )) );
                             break;
                         case 5:
-                            result.setFailed( decodeInt(getMsgValue( s )) );
+                            result.setFailed( decodeInt(getMsgValue( infoString )) );
                             break;
                         case 6:  
-                            result.setActiveSince( decodeDate( getMsgValue( s ) )  );
+                            result.setActiveSince( decodeDate( getMsgValue( infoString ) )  );
                             break;
                         case 7:
-                            result.setInstancename( getMsgValue( s ) );
+                            result.setInstancename( getMsgValue( infoString ) );
                             break;
                     }
                     i++;
@@ -326,14 +325,13 @@ namespace de.zalritec.As.management.connector.impl
                     int i = 1;
                     foreach(string infoString in payload.Split(new string[] {"\r\n"}, StringSplitOptions.RemoveEmptyEntries))
                     {
-                        string s = infoString;
                         switch( i ) 
                         {
                             case 2:
-                                result.setLowerbound( decodeInt(getMsgValue( s ))  );
+                                result.setLowerbound( decodeInt(getMsgValue( infoString ))  );
                                 break;
                             case 3:
-                                result.setUpperbound( decodeInt(getMsgValue( s )) );
+                                result.setUpperbound( decodeInt(getMsgValue( infoString )) );
                                 break;
                         }
                         i++;
@@ -386,10 +384,10 @@ namespace de.zalritec.As.management.connector.impl
                 if( myEnumerator.MoveNext()) 
                 {
                     string count = (string)myEnumerator.Current;
-                    int tabind = count.IndexOf(' ');
-                    if( -1 != tabind ) 
+                    int spaceindex = count.IndexOf(' ');
+                    if( -1 != spaceindex ) 
                     {
-                        int cnt = Int32.Parse( count.Substring( 0, tabind ) );
+                        int cnt = Int32.Parse( count.Substring( 0, spaceindex ) );
                         logger.Info( "response contains " + cnt + " events" );
                         result = new LogEntry[cnt];
                         for( int i = 0; i < cnt; i++) 
@@ -398,13 +396,13 @@ namespace de.zalritec.As.management.connector.impl
                             {
                                 throw new System.ArgumentOutOfRangeException("Invalid Certcount found!");
                             }
-                            string certmsg = (string) myEnumerator.Current;
+                            string logmsg = (string) myEnumerator.Current;
 
                             // create new log entry from message
-                            LogEntry entry = decodeLogEntry( certmsg );
+                            LogEntry entry = decodeLogEntry( logmsg );
                             if( entry == null ) 
                             {
-                                logger.Fatal( "unable to decode message entry, payload=" + certmsg );
+                                logger.Fatal( "unable to decode message entry, payload=" + logmsg );
                             }
                             result[i] = entry;
                         }
@@ -443,16 +441,16 @@ namespace de.zalritec.As.management.connector.impl
         {
             bool result = false;
             logger.Debug( "entering logon" );
-            string userme = "LOGON " + conn.getUsername();
-            string passwd = "PASSWD " + conn.getPassword();
+            string logonCommand = "LOGON " + conn.getUsername();
+            string passwdCommand = "PASSWD " + conn.getPassword();
             
             try 
             {
-                string retmsg = execute ( userme );
+                string retmsg = execute ( logonCommand );
                 int errcode = getErrorCode (retmsg);
                 if (errcode == RES_SUCCESS) 
                 {
-                    string resp = execute ( passwd );
+                    string resp = execute ( passwdCommand );
                     int errcode2 = getErrorCode (resp);
 
                     if( errcode2 == RES_SUCCESS ) 
@@ -482,10 +480,10 @@ namespace de.zalritec.As.management.connector.impl
         {
             bool result = false;
             logger.Debug( "entering logoff" );
-            string userme = "LOGOFF";
+            string logoffCommand = "LOGOFF";
             try 
             {
-                execute ( userme );
+                execute ( logoffCommand );
                 result = true;
             }
             catch (Exception ex) 
@@ -501,10 +499,10 @@ namespace de.zalritec.As.management.connector.impl
             logger.Debug( "entering isLoggedOn" );
             bool result = false;
             // check status
-            string loggedon = "WHOAMI";
+            string whoamiCommand = "WHOAMI";
             try 
             {
-                string resp = execute ( loggedon );
+                string resp = execute ( whoamiCommand );
                 int errcode = getErrorCode (resp);
                 if (errcode == RES_SUCCESS) 
                 {
@@ -548,10 +546,10 @@ namespace de.zalritec.As.management.connector.impl
                 if( myEnumerator.MoveNext()) 
                 {
                     string count = (string)myEnumerator.Current;
-                    int tabind = count.IndexOf(' ');
-                    if( -1 != tabind ) 
+                    int spaceindex = count.IndexOf(' ');
+                    if( -1 != spaceindex ) 
                     {
-                        int cnt = Int32.Parse( count.Substring( 0, tabind ) );
+                        int cnt = Int32.Parse( count.Substring( 0, spaceindex ) );
                         logger.Info( "response contains " + cnt + " certificates" );
                         result = new Certinfo[cnt];
                         for( int i = 0; i < cnt; i++) 
@@ -785,15 +783,14 @@ namespace de.zalritec.As.management.connector.impl
                         int j = 1;
                         foreach(string error in payload.Split(new string[] {"\r\n"}, StringSplitOptions.RemoveEmptyEntries))
                         {
-                            string s = error;
                             switch(j)
                             {
                                 case 2: 
                                     // parse the errorcode
-                                    err = decodeInt( getMsgValue( s ) );
+                                    err = decodeInt( getMsgValue( error ) );
                                     break;
                                 case 3:
-                                    desc = s;
+                                    desc = error;
                                     break;
                             }
                             j++;
@@ -818,17 +815,17 @@ namespace de.zalritec.As.management.connector.impl
         {
             long result = -1;
             char[] token = {'.'};
-            string[] farbe2 = ip.Split(token, StringSplitOptions.RemoveEmptyEntries);
+            string[] octets = ip.Split(token, StringSplitOptions.RemoveEmptyEntries);
 			
-            bool result2 = true;
-            if (farbe2.Length == 4)
+            bool parsed = true;
+            if (octets.Length == 4)
             {
 				
                 short[] iIP = new short[4];
 				
                 for (int i = 0; i < 4; i++)
                 {
-                    result2 &= Int16.TryParse(farbe2[i],out iIP[i]);
+                    parsed &= Int16.TryParse(octets[i],out iIP[i]);
                 }
 				
                 for (int i = 0; i < 4; i++)
@@ -864,24 +861,24 @@ namespace de.zalritec.As.management.connector.impl
             {
                 if( conn != null ) 
                 {
-                    IPAddress ipAdress;
+                    IPAddress ipAddress;
                     
                     string addr = conn.getAddress();
                     
-                    if (!IPAddress.TryParse( addr , out ipAdress))
+                    if (!IPAddress.TryParse( addr , out ipAddress))
                     {
                         logger.Debug(addr + " was not detected as ip-address - trying to resolve it...");
                         IPHostEntry iphostentry;
                         bool useAsync = false;
                         if (useAsync )
                         {
-                            IAsyncResult result2 = Dns.BeginGetHostEntry(addr, null, null);
+                            IAsyncResult asyncResult = Dns.BeginGetHostEntry(addr, null, null);
                             
-                            while (!result2.IsCompleted  )
+                            while (!asyncResult.IsCompleted  )
                             {
                                 System.Threading.Thread.Sleep(50);
                             }
-                            iphostentry = Dns.EndGetHostEntry(result2);
+                            iphostentry = Dns.EndGetHostEntry(asyncResult);
                         }
                         else 
                         {
@@ -890,7 +887,7 @@ namespace de.zalritec.As.management.connector.impl
                         
                         if (iphostentry.AddressList.Length > 0) 
                         {
-                            ipAdress = iphostentry.AddressList[0];
+                            ipAddress = iphostentry.AddressList[0];
                         }
                         else 
                         {
@@ -898,10 +895,10 @@ namespace de.zalritec.As.management.connector.impl
                         }
                     }
                     
-                    string addressAsString = ipAdress.ToString ();
+                    string addressAsString = ipAddress.ToString ();
                     logger.Debug ( addr + " -> " + addressAsString);
                     
-                    IPEndPoint ipH = new IPEndPoint(ipAdress,conn.getPort());
+                    IPEndPoint ipH = new IPEndPoint(ipAddress,conn.getPort());
                     SocketAddress bytH = ipH.Serialize();
                     try 
                     {
@@ -911,7 +908,7 @@ namespace de.zalritec.As.management.connector.impl
                             closeconnection();
                         }
                         if (assocket == null)
-                            assocket = new Socket (ipAdress.AddressFamily, SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp);
+                            assocket = new Socket (ipAddress.AddressFamily, SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp);
                         
                         logger.Debug ( "establishing connection to "
                                        + conn.getAddress()
@@ -919,7 +916,7 @@ namespace de.zalritec.As.management.connector.impl
                                        + conn.getPort() );
                         
                         assocket.SendTimeout = 10000;
-                        assocket.Connect( ipAdress, conn.getPort() );
+                        assocket.Connect( ipAddress, conn.getPort() );
 
 
                         int tout = conn.getTimeout();
@@ -1012,14 +1009,8 @@ namespace de.zalritec.As.management.connector.impl
             try 
             {
                 logger.Debug( "snd " + (command.StartsWith( "PASSWD " ) ? "PASSWD ****" : command) );
-                // convert command to ascii
-                System.Text.Encoding.ASCII.GetBytes( command );
-                System.Text.Encoding.ASCII.GetBytes( "\r\n" );
-                char[] commandChars = command.ToCharArray();
-                char[] endChars = "\r\n".ToCharArray();
-                
-                outStream.Write( commandChars );
-                outStream.Write( endChars );
+                outStream.Write( command );
+                outStream.Write( "\r\n" );
                 outStream.Flush();
             }
             catch (Exception ex) 
@@ -1081,35 +1072,35 @@ namespace de.zalritec.As.management.connector.impl
         private int getErrorCode( string res ) 
         {
             logger.Debug ( "entering getErrorCode" );
-            int errocode = RES_ERROR;
+            int errorcode = RES_ERROR;
             if( res != null && res != String.Empty ) 
             {
-                int tabindex = res.IndexOf(' ');
-                if( -1 != tabindex ) 
+                int spaceindex = res.IndexOf(' ');
+                if( -1 != spaceindex ) 
                 {
-                    string errcode = res.Substring( 0, tabindex );
+                    string code = res.Substring( 0, spaceindex );
                     try 
                     {
                         bool parsesuccess;
-                        parsesuccess = Int32.TryParse( errcode, out errocode );
+                        parsesuccess = Int32.TryParse( code, out errorcode );
                         if( ! parsesuccess ) 
                         {
-                            errocode = RES_ERROR;
-                            logger.Error( "unable to determine the errorcode from (" + errcode + ")" );
+                            errorcode = RES_ERROR;
+                            logger.Error( "unable to determine the errorcode from (" + code + ")" );
                         }
                     }
                     catch(FormatException )
                     {
-                        logger.Error( "unable to determine the errorcode from (" + errcode + ")" );
+                        logger.Error( "unable to determine the errorcode from (" + code + ")" );
                     }
                     catch (Exception )
                     {
-                        logger.Error( "unable to determine the errorcode from (" + errcode + ")" );
+                        logger.Error( "unable to determine the errorcode from (" + code + ")" );
                     }	
                 }
             }
-            logger.Info ( "errcode = " + errocode );
-            return errocode;
+            logger.Info ( "errcode = " + errorcode );
+            return errorcode;
         }
 
         private string extractPayload( string response ) 
@@ -1202,8 +1193,7 @@ namespace de.zalritec.As.management.connector.impl
                 try 
                 {
                     System.Globalization.CultureInfo ci = System.Globalization.CultureInfo.InvariantCulture;
-                    string datestring = msg;
-                    result = DateTime.Parse( datestring, ci );
+                    result = DateTime.Parse( msg, ci );
                 }
                 catch (Exception e) 
                 {
