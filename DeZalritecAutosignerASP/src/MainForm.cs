@@ -27,13 +27,13 @@ namespace De.Zalritec.Autosigner.ASP
 		private ToolTip toolTip_instance2;
 		private CustomToolTip toolTip_instance;
 		private Configuration config;
-		private int[] lvPercentages;
+		private int[] lvProportions;
 		/// <summary>
 		/// True while adjustListView sets column widths.
 		/// </summary>
 		private bool lvChanging;
 		private AutosignerConnectorImpl serviceConnector;
-		private static object connmutex = "";
+		private static object connmutex = new object();
 		private ConnectionWrapper conn;
 		/// <summary>
 		/// Highest event id already requested from the current instance; 0 means nothing has been
@@ -42,7 +42,7 @@ namespace De.Zalritec.Autosigner.ASP
 		private int newestEventId = 0;
 		private LogUpdateThread logupdater;
 		private Thread logthread;
-		private String toolstripText = "";
+		private String tooltipText = "";
 
 		private ArrayList connections = new ArrayList();
 		private bool connected;
@@ -64,12 +64,12 @@ namespace De.Zalritec.Autosigner.ASP
 			this.toolTip_instance = new CustomToolTip();
 
 			InitializeComponent();
-			Point cblbLoc = this.label1.Location;
+			Point labelLocation = this.label1.Location;
 			// Places the label 10 pixels to the left of the instance combo box, whatever the
 			// label's width.
 			int newXLoc = (this.cbInstance.Location.X - 10) - this.label1.Width;
-			cblbLoc.X = newXLoc;
-			this.label1.Location = cblbLoc;
+			labelLocation.X = newXLoc;
+			this.label1.Location = labelLocation;
 
 			this.InitEventlogView();
 
@@ -79,10 +79,9 @@ namespace De.Zalritec.Autosigner.ASP
 			//load config on instantiation
 			try
 			{
-				string s = Configuration.ConfigfileName;
 				config = Configuration.loadConfiguration();
 			}
-			catch(IOException ex)
+			catch(IOException)
 			{
 				MessageBox.Show("Fehler beim Zugriff auf die Konfigurationsdatei (" + Configuration.ConfigfileName + ")\r\nBitte stellen Sie sicher, dass die Datei nicht verwendet wird.", "Warnung", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				this.config = new Configuration();
@@ -101,10 +100,10 @@ namespace De.Zalritec.Autosigner.ASP
 
 			//Applikationsstart als Event loggen
 			string msg = "Die Anwendung wurde gestartet";
-			LogInternalEvent(1, msg, null);
+			LogInternalEvent(LogEntry.EVT_SUCCESS, msg, null);
 
 			msg = "Die Konfiguration wird geladen";
-			LogInternalEvent(1, msg, Configuration.ConfigfileName);
+			LogInternalEvent(LogEntry.EVT_SUCCESS, msg, Configuration.ConfigfileName);
 
 			logger.Info("found " + config.Connections.Length + " connection configurations");
 			// Selecting index 0 here fires SelectedIndexChanged, which sets the connect button and
@@ -207,7 +206,7 @@ namespace De.Zalritec.Autosigner.ASP
 					logger.Warn("A remote exception occured - service is not reachable. (" + rex.Message +")");
 					logger.Debug("Adding warn-event");
 					string msg = "Verbindung zur Autosigner-Instanz wurde unterbrochen.";
-					LogInternalEvent(3, msg, null);
+					LogInternalEvent(LogEntry.EVT_ERROR, msg, null);
 
 					this.serviceConnector.logoff();
 					this.serviceConnector.disconnect();
@@ -265,8 +264,8 @@ namespace De.Zalritec.Autosigner.ASP
 					{
 						// Codes 201 and 202 are shown as a permission problem; every other code is
 						// shown as not connected.
-						case 201:
-						case 202:
+						case AutosignerRemoteException.RES_AUTH_REQUIRED:
+						case AutosignerRemoteException.RES_PERMISSION_DENIED:
 							//authentication failed
 							logger.Debug("Permission was denied.");
 							this.tsStatus.Text = "Zugriff verweigert. Bitte Zugangsdaten prüfen.";
@@ -402,7 +401,7 @@ namespace De.Zalritec.Autosigner.ASP
 
 			// Module 15 marks events created locally by LogInternalEvent. They get a different
 			// background from remote events.
-			if (15 == evt.getModule())
+			if (LogEntry.EVT_SRC_LOCAL == evt.getModule())
 			{
 				lvit.BackColor = Color.Beige;
 			}
@@ -413,7 +412,7 @@ namespace De.Zalritec.Autosigner.ASP
 
 		public void LogInternalEvent(string msg)
 		{
-			LogInternalEvent(1, msg, "");
+			LogInternalEvent(LogEntry.EVT_SUCCESS, msg, "");
 		}
 
 		/// <summary>
@@ -431,7 +430,7 @@ namespace De.Zalritec.Autosigner.ASP
 			evt.setTstamp(DateTime.Now);
 			// Module 15 and id 0 mark the entry as local; it never comes from the server's event
 			// log.
-			evt.setModule(15);
+			evt.setModule(LogEntry.EVT_SRC_LOCAL);
 			evt.MessageSource = "lokal";
 
 			evt.setId(0);
@@ -490,7 +489,7 @@ namespace De.Zalritec.Autosigner.ASP
 			if (-1 == idx)
 			{
 				string msg = "Bitte wählen Sie eine gespeicherte Verbindung aus oder legen Sie eine Autosigner-Verbindung an.";
-				LogInternalEvent(2, msg, null);
+				LogInternalEvent(LogEntry.EVT_WARNING, msg, null);
 				return;
 			}
 
@@ -593,7 +592,7 @@ namespace De.Zalritec.Autosigner.ASP
 		{
 			Certinfo inf = null;
 			this.connProgressbar.Visible = true;
-			CertSelector dlg = new CertSelector(this.serviceConnector);
+			CertSelector dlg = new CertSelector(service);
             DialogResult r = dlg.ShowDialog();
 			if (r == DialogResult.OK)
 			{
@@ -701,24 +700,24 @@ namespace De.Zalritec.Autosigner.ASP
 				}
 			}
 
-			string toolstip = "Wählen Sie hier eine konfigurierte Instanz aus.\r\n\r\n";
+			string tooltip = "Wählen Sie hier eine konfigurierte Instanz aus.\r\n\r\n";
 
 			if (null == cc)
 			{
-				toolstip += "Momentan sind keine Instanzen konfiguriert.";
+				tooltip += "Momentan sind keine Instanzen konfiguriert.";
 			}
 			else
 			{
-				toolstip += "Aktuell gewählt:\r\n" +
+				tooltip += "Aktuell gewählt:\r\n" +
 					"Alias   : " + cc.Alias + "\r\n" +
 					"Adresse : " + cc.Address + "\r\n" +
 					"Port    : " + cc.Port + "\r\n" +
 					"Username: " + cc.Username;
 			}
 			// Kept so the hover handler can reapply the same tooltip text.
-			this.toolstripText = toolstip;
+			this.tooltipText = tooltip;
 
-			this.toolTip_instance2.SetToolTip(this.cbInstance, toolstip);
+			this.toolTip_instance2.SetToolTip(this.cbInstance, tooltip);
 		}
 
 		private void OnConfigInstances()
@@ -745,7 +744,7 @@ namespace De.Zalritec.Autosigner.ASP
 				{
 					Configuration.saveConfiguration(this.config);
 				}
-				catch (IOException ex)
+				catch (IOException)
 				{
 					MessageBox.Show("Fehler beim Zugriff auf die Konfigurationsdatei (" + Configuration.ConfigfileName + ")\r\nBitte stellen Sie sicher, dass die Datei nicht verwendet wird.", "Warnung", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				}
@@ -753,7 +752,7 @@ namespace De.Zalritec.Autosigner.ASP
 				{
 					MessageBox.Show("Fehler beim Zugriff auf die Konfigurationsdatei (" + Configuration.ConfigfileName + ")\r\nBitte stellen Sie sicher, dass der momentan angemeldete Nutzer entsprechende Zugriffsrechte hat.", "Warnung", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				}
-				catch (Exception ex)
+				catch (Exception)
 				{
 					MessageBox.Show("Unbekannter Fehler beim Zugriff auf die Konfigurationsdatei (" + Configuration.ConfigfileName + ")", "Warnung", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				}
@@ -929,7 +928,7 @@ namespace De.Zalritec.Autosigner.ASP
 								if (diffbounds > MAX_EVENTS_TO_RETRIEVE)
 								{
 									//fetch only MAX_EVENTS_TO_RETRIEVE
-									upperbound = lowerbound + (75 - 1);
+									upperbound = lowerbound + (MAX_EVENTS_TO_RETRIEVE - 1);
 								}
 
 								// Advanced before the request, so a failing getEvents still moves
@@ -980,7 +979,7 @@ namespace De.Zalritec.Autosigner.ASP
 				proportions.Add(width); //stets hinzufuegen, da auf Anteile zugegriffen wird!
 			}
 
-			this.lvPercentages = proportions.ToArray();
+			this.lvProportions = proportions.ToArray();
 		}
 
 		private void adjustListView()
@@ -991,19 +990,19 @@ namespace De.Zalritec.Autosigner.ASP
 			this.lvChanging = true;
 			for (int i = 1; i <= this.lvEvents.Columns.Count; i++)
 			{
-				if (i < this.lvPercentages.Length)
+				if (i < this.lvProportions.Length)
 				{
-					int width = lvPercentages[i];
+					int width = lvProportions[i];
 
 					//count and set width of resizable columns - col 4,5
 					if (i == 4 || i == 5)
 					{
-						int rcc = 2;
-						// lvPercentages[0] is the form width when the proportions were captured.
+						int resizableColumns = 2;
+						// lvProportions[0] is the form width when the proportions were captured.
 						// Any growth or shrink is split evenly over columns 4 and 5 (1-based
 						// here). With a captured width 816 and a current width 1016, each of these
 						// columns grows by 100 pixels. Negative results are clamped to 0.
-						width = ((this.Width - this.lvPercentages[0]) / rcc) + this.lvPercentages[i];
+						width = ((this.Width - this.lvProportions[0]) / resizableColumns) + this.lvProportions[i];
 						if (width < 0) width = 0;
 					}
 					this.lvEvents.Columns[i - 1].Width = width;
@@ -1019,7 +1018,7 @@ namespace De.Zalritec.Autosigner.ASP
 		{
 			if (!this.toolTip_instance2.Active)
 			{
-				this.toolTip_instance2.SetToolTip(this.cbInstance, this.toolstripText);
+				this.toolTip_instance2.SetToolTip(this.cbInstance, this.tooltipText);
 			}
 		}
 
