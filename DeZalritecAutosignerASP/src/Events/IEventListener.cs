@@ -1,5 +1,3 @@
-using System.Net.Mail;
-
 using De.Zalritec.Autosigner.ASP.Core;
 // An event is the entry the connector reads from an instance's event log.
 using Event = de.zalritec.As.management.connector.entities.LogEntry;

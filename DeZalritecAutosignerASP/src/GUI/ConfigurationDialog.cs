@@ -59,7 +59,7 @@ namespace De.Zalritec.Autosigner.ASP.GUI
 		/// chosen highlight colour, and the colour dialog starts from it, so cancelling keeps the
 		/// old value.
 		/// </summary>
-		private void btn_Success_Click(object sender, System.EventArgs e)
+		private void btnColor_Click(object sender, System.EventArgs e)
 		{
 			// Compares exact types, so a control derived from Button is ignored.
 			if(sender.GetType()==typeof(Button))
@@ -141,7 +141,7 @@ namespace De.Zalritec.Autosigner.ASP.GUI
 			this.btn_local.TabIndex = 0;
 			this.btn_local.Text = "Lokale Informationen";
 			this.btn_local.UseVisualStyleBackColor = true;
-			this.btn_local.Click += new System.EventHandler(this.btn_Success_Click);
+			this.btn_local.Click += new System.EventHandler(this.btnColor_Click);
 			// 
 			// btn_Fail
 			// 
@@ -151,7 +151,7 @@ namespace De.Zalritec.Autosigner.ASP.GUI
 			this.btn_Fail.TabIndex = 0;
 			this.btn_Fail.Text = "Schwerer Fehler";
 			this.btn_Fail.UseVisualStyleBackColor = true;
-			this.btn_Fail.Click += new System.EventHandler(this.btn_Success_Click);
+			this.btn_Fail.Click += new System.EventHandler(this.btnColor_Click);
 			// 
 			// btn_Error
 			// 
@@ -161,7 +161,7 @@ namespace De.Zalritec.Autosigner.ASP.GUI
 			this.btn_Error.TabIndex = 0;
 			this.btn_Error.Text = "Fehler";
 			this.btn_Error.UseVisualStyleBackColor = true;
-			this.btn_Error.Click += new System.EventHandler(this.btn_Success_Click);
+			this.btn_Error.Click += new System.EventHandler(this.btnColor_Click);
 			// 
 			// btn_Warn
 			// 
@@ -171,7 +171,7 @@ namespace De.Zalritec.Autosigner.ASP.GUI
 			this.btn_Warn.TabIndex = 0;
 			this.btn_Warn.Text = "Warnung";
 			this.btn_Warn.UseVisualStyleBackColor = true;
-			this.btn_Warn.Click += new System.EventHandler(this.btn_Success_Click);
+			this.btn_Warn.Click += new System.EventHandler(this.btnColor_Click);
 			// 
 			// btn_Success
 			// 
@@ -181,7 +181,7 @@ namespace De.Zalritec.Autosigner.ASP.GUI
 			this.btn_Success.TabIndex = 0;
 			this.btn_Success.Text = "Erfolg";
 			this.btn_Success.UseVisualStyleBackColor = true;
-			this.btn_Success.Click += new System.EventHandler(this.btn_Success_Click);
+			this.btn_Success.Click += new System.EventHandler(this.btnColor_Click);
 			// 
 			// btnAbort
 			// 
