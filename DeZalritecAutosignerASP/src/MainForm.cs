@@ -767,8 +767,7 @@ namespace De.Zalritec.Autosigner.ASP
 
 		private String GetAppSettingsDir()
 		{
-			string appdata = Application.UserAppDataPath;
-			return appdata;
+			return Application.UserAppDataPath;
 		}
 		#endregion
 

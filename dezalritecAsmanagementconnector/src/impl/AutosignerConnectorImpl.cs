@@ -204,12 +204,12 @@ namespace de.zalritec.As.management.connector.impl
         }
 
 
-        public de.zalritec.As.management.connector.AS_STAT getStatus() 
+        public AS_STAT getStatus() 
         {       
             return getStatusInfo().getStatus();
         }
 
-        public de.zalritec.As.management.connector.entities.StatusInfo getStatusInfo() 
+        public StatusInfo getStatusInfo() 
         {
             logger.Debug( "entering getStatusInfo" );
             StatusInfo result = new StatusInfo();
@@ -1065,8 +1065,7 @@ namespace de.zalritec.As.management.connector.impl
                 }
             } while (!ready);
             
-            String result = inputFromDev.ToString();
-            return result;
+            return inputFromDev.ToString();
         }
 
         private int getErrorCode( string res ) 
